@@ -212,8 +212,10 @@ public static class Physics
             {
                 Collider a = colliders[i], b = colliders[j];
                 if ((a.gameObject.rigidbody == null && b.gameObject.rigidbody == null) ||
-                    (a.transform.position - b.transform.position).magnitude >= a.Reach + b.Reach || !now.Add((a, b)) ||
-                    touching.Contains((a, b)))
+                    (a.transform.position - b.transform.position).magnitude >= a.Reach + b.Reach)
+                    continue;
+                now.Add((a, b));
+                if (touching.Contains((a, b)))
                     continue;
                 if (a.isTrigger || b.isTrigger)
                 {
