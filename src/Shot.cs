@@ -17,11 +17,11 @@ public class Shot : MonoBehaviour
     public Shot()
     {
         TTL = 5;
-        timeCreated = Time.time;
     }
 
     public void Start()
     {
+        timeCreated = Time.time;
         // Requires the persistent "Timer" object with an overlayGUI to exist before this starts.
         gui = (overlayGUI) GameObject.Find("Timer").GetComponent(typeof(overlayGUI));
     }

@@ -29,14 +29,14 @@ public class bulletSpawner : MonoBehaviour
         numToSpawn = 50;
         numSpawned = 0;
         yForce = 2000;
-        buttonDownTime = Time.time;
         chargeRate = 2.5;
         bgCycleSpeed = 1;
-        last_spawn = Time.time;
     }
 
     public void Start()
     {
+        buttonDownTime = Time.time;
+        last_spawn = Time.time;
         gui = (overlayGUI) GameObject.Find("Timer").GetComponent(typeof(overlayGUI));
     }
 

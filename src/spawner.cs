@@ -51,11 +51,11 @@ public class spawner : MonoBehaviour
         h.Add("cube2", "suicide");
         h.Add("sphere", "Shot");
         me.controller_lookup = h;
-        last_spawn = Time.time;
     }
 
     public void Start()
     {
+        last_spawn = Time.time;
     }
 
     public void Update()

@@ -19,11 +19,11 @@ public class suicide : MonoBehaviour
     public suicide()
     {
         TTL = 5;
-        timeCreated = Time.time;
     }
 
     public void Start()
     {
+        timeCreated = Time.time;
     }
 
     public void Update()

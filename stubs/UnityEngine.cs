@@ -76,6 +76,7 @@ public class GameObject : Object
     internal Component Add(Component c)
     {
         c.gameObject = this;
+        MonoBehaviour.building = false;
         components.Add(c);
         return c;
     }
@@ -104,6 +105,9 @@ public class Behaviour : Component
 public class MonoBehaviour : Behaviour
 {
     internal bool started;
+    internal static bool building;
+
+    public MonoBehaviour() => building = true;
     internal void Call(string message, object[] args) => GetType().GetMethod(message)?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);
 }
 
@@ -314,8 +318,15 @@ public static class Input
 
 public static class Time
 {
-    public static float time;
+    static float now;
     public static float deltaTime = 0.02f;
+
+    // As in the engine, a behaviour's constructor may not read the time; its Start may.
+    public static float time
+    {
+        get => MonoBehaviour.building ? throw new InvalidOperationException("get_time is not allowed to be called from a MonoBehaviour constructor") : now;
+        set => now = value;
+    }
 }
 
 public static class Mathf
@@ -387,9 +398,20 @@ public static class Application
             levels[level]();
         }
         Time.time += Time.deltaTime;
+        StartNew();
         Physics.Step();
         Send("FixedUpdate");
-        // Objects made by a Start are started in the same frame.
+        StartNew();
+        Send("Update");
+        GUI.labels.Clear();
+        Send("OnGUI");
+        Input.heldBefore = new HashSet<string>(Input.held);
+    }
+
+    // New objects are started before their first FixedUpdate or Update; those that a Start makes,
+    // in the same frame.
+    static void StartNew()
+    {
         List<MonoBehaviour> fresh;
         while ((fresh = GameObject.Live<MonoBehaviour>().Where(b => !b.started).ToList()).Count > 0)
             foreach (MonoBehaviour b in fresh)
@@ -398,10 +420,6 @@ public static class Application
                 if (!b.gameObject.gone)
                     b.Call("Start", null);
             }
-        Send("Update");
-        GUI.labels.Clear();
-        Send("OnGUI");
-        Input.heldBefore = new HashSet<string>(Input.held);
     }
 
     static void Send(string message)

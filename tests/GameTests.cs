@@ -81,6 +81,8 @@ public class GameTests : Scene
         Assert.Equal(1, gun.numSpawned);
         bullet.TTL = 0;
         Frames(1);
+        Assert.Contains(bullet.gameObject, GameObject.all);
+        Frames(1);
         Assert.DoesNotContain(bullet.gameObject, GameObject.all);
         Assert.Equal(0, gun.numSpawned);
     }
