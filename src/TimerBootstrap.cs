@@ -20,8 +20,7 @@ public class TimerBootstrap : MonoBehaviour
         // duplicate it.
         if (t == null)
         {
-            GameObject newTimer;
-            newTimer = (GameObject) UnityEngine.Object.Instantiate(timer);
+            GameObject newTimer = (GameObject) UnityEngine.Object.Instantiate(timer);
             newTimer.name = "Timer";
             DontDestroyOnLoad(newTimer);
         }

@@ -42,7 +42,6 @@ public class bulletSpawner : MonoBehaviour
 
     public void Update()
     {
-        bulletSpawner me = this;
         float holdTime = Time.time - buttonDownTime;
         // Charge grows by chargeRate per second held; at 2.5, full charge takes 0.4 seconds and is
         // clamped to 1.
@@ -59,7 +58,7 @@ public class bulletSpawner : MonoBehaviour
         // reset.
         if (Input.GetButtonUp("FIRE"))
         {
-            me.Spawn(forceModifier);
+            Spawn(forceModifier);
             last_spawn = Time.time;
         }
 
@@ -72,8 +71,7 @@ public class bulletSpawner : MonoBehaviour
     {
         gui.IncrementShots();
         numSpawned = checked(numSpawned + 1);
-        GameObject o;
-        o = (GameObject) UnityEngine.Object.Instantiate(spawn_obj, transform.position, Quaternion.identity);
+        GameObject o = (GameObject) UnityEngine.Object.Instantiate(spawn_obj, transform.position, Quaternion.identity);
         // Size scales linearly with charge, for example half charge gives 4, 2 and 4 times the
         // prefab scale.
         o.transform.localScale = Vector3.Scale(o.transform.localScale, new Vector3((float)(8 * forceModifier), (float)(4 * forceModifier), (float)(8 * forceModifier)));

@@ -22,16 +22,14 @@ public class shooting : MonoBehaviour
 
     public void Update()
     {
-        Ray ray;
-        ray = Camera.main.ScreenPointToRay(new Vector3((float)(0.5 * Screen.width), (float)(0.5 * Screen.height), 0));
+        Ray ray = Camera.main.ScreenPointToRay(new Vector3((float)(0.5 * Screen.width), (float)(0.5 * Screen.height), 0));
         RaycastHit shotRay;
-        shotRay = default(RaycastHit);
         if (Physics.Raycast(ray, out shotRay, colliderDepth))
         {
-            Debug.Log((shotRay.transform.gameObject).name);
+            Debug.Log(shotRay.transform.gameObject.name);
             try
             {
-                Shot s = (Shot) (shotRay.transform.gameObject).GetComponent(typeof(Shot));
+                Shot s = (Shot) shotRay.transform.gameObject.GetComponent(typeof(Shot));
                 s.Hit();
             }
             catch (Exception)

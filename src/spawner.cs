@@ -42,15 +42,12 @@ public class spawner : MonoBehaviour
         // Min/Max pairs bound random position, force and torque on each axis.
         MinS = 0;
         MaxS = 3;
-        spawner me = this;
-        Hash h;
-        h = new Hash();
+        controller_lookup = new Hash();
         // Maps the prefab name to the component type that gets a back-reference to this spawner;
         // an unlisted prefab name has no entry.
-        h.Add("cube", "suicide");
-        h.Add("cube2", "suicide");
-        h.Add("sphere", "Shot");
-        me.controller_lookup = h;
+        controller_lookup.Add("cube", "suicide");
+        controller_lookup.Add("cube2", "suicide");
+        controller_lookup.Add("sphere", "Shot");
     }
 
     public void Start()
@@ -64,23 +61,21 @@ public class spawner : MonoBehaviour
 
     public void FixedUpdate()
     {
-        spawner me = this;
         // numSpawned only rises here, since Respawn reuses objects, so spawning stops for good at
         // numToSpawn.
         if (numSpawned < numToSpawn && Time.time > (last_spawn + spawn_freq))
         {
             numSpawned = checked(numSpawned + 1);
             last_spawn = Time.time;
-            me.Spawn();
+            Spawn();
         }
     }
 
     public void Spawn()
     {
-        object theCube;
         // Placed at ground level within MinP..MaxP on both horizontal axes around this spawner,
         // with random rotation.
-        theCube = UnityEngine.Object.Instantiate(spawn_obj, new Vector3(Random.Range(MinP, MaxP), 0, Random.Range(MinP, MaxP)) + transform.position, Random.rotation);
+        object theCube = UnityEngine.Object.Instantiate(spawn_obj, new Vector3(Random.Range(MinP, MaxP), 0, Random.Range(MinP, MaxP)) + transform.position, Random.rotation);
         // FakeMovementF biases the vertical push downward; with the defaults the vertical force
         // ranges about -3000 to -1000.
         RuntimeServices.Invoke(RuntimeServices.GetProperty(theCube, "rigidbody"), "AddForce", new object[]
@@ -91,10 +86,9 @@ public class spawner : MonoBehaviour
             {
                 new Vector3(Random.Range(MinT, MaxT), Random.Range(MinT, MaxT), Random.Range(MinT, MaxT))
             });
-        object cubectrl;
-        cubectrl = RuntimeServices.Invoke(theCube, "GetComponent", new object[]
+        object cubectrl = RuntimeServices.Invoke(theCube, "GetComponent", new object[]
             {
-                controller_lookup[((UnityEngine.Object)spawn_obj).name]
+                controller_lookup[spawn_obj.name]
             });
         // Gives the controller a back-reference so it can call Respawn when its time runs out or
         // it falls.
