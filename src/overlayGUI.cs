@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Persistent overlay that shows the live hit count, the end-of-run summary and the best score.
@@ -53,7 +52,7 @@ public class overlayGUI : MonoBehaviour
         if (dead)
         {
             // Builds the summary: hits, shots and seconds alive between the top and bottom text.
-            my_test = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(text_top, hits), " spheres\nwith "), shots), " shots\nin "), timeAlive), text_bottom);
+            my_test = text_top + hits + " spheres\nwith " + shots + " shots\nin " + timeAlive + text_bottom;
         }
         else
         {
@@ -62,7 +61,7 @@ public class overlayGUI : MonoBehaviour
         }
         Rect aRect = new Rect(0, 0, Screen.width, Screen.height);
         GUI.Label(aRect, my_test, style);
-        GUI.Label(aRect, RuntimeServices.op_Addition("Best:", Mathf.Floor(bestHits).ToString()), bestStyle);
+        GUI.Label(aRect, "Best:" + Mathf.Floor(bestHits).ToString(), bestStyle);
         // The best score only updates during a live run, so a finished run cannot change it
         // afterward.
         if (!dead && hits > bestHits)

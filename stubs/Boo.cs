@@ -46,10 +46,5 @@ namespace Boo.Lang.Runtime
             return parameters.Length == args.Length && parameters.Zip(args, (p, a) =>
                 a == null ? !p.ParameterType.IsValueType : p.ParameterType.IsInstanceOfType(a)).All(fits => fits);
         }
-
-        public static string op_Addition(string lhs, object rhs)
-        {
-            return lhs + rhs;
-        }
     }
 }
