@@ -46,21 +46,21 @@ public class overlayGUI : MonoBehaviour
 
     public void OnGUI()
     {
-        string my_test;
+        string label;
         // While dead the frozen timeAlive is shown; while alive it is recomputed each frame in
         // whole seconds.
         if (dead)
         {
             // Builds the summary: hits, shots and seconds alive between the top and bottom text.
-            my_test = text_top + hits + " spheres\nwith " + shots + " shots\nin " + timeAlive + text_bottom;
+            label = text_top + hits + " spheres\nwith " + shots + " shots\nin " + timeAlive + text_bottom;
         }
         else
         {
             timeAlive = Mathf.Floor(Time.time - timeStarted);
-            my_test = hits.ToString();
+            label = hits.ToString();
         }
         Rect aRect = new Rect(0, 0, Screen.width, Screen.height);
-        GUI.Label(aRect, my_test, style);
+        GUI.Label(aRect, label, style);
         GUI.Label(aRect, "Best:" + Mathf.Floor(bestHits).ToString(), bestStyle);
         // The best score only updates during a live run, so a finished run cannot change it
         // afterward.

@@ -23,13 +23,13 @@ public class shooting : MonoBehaviour
     public void Update()
     {
         Ray ray = Camera.main.ScreenPointToRay(new Vector3((float)(0.5 * Screen.width), (float)(0.5 * Screen.height), 0));
-        RaycastHit shotRay;
-        if (Physics.Raycast(ray, out shotRay, colliderDepth))
+        RaycastHit hit;
+        if (Physics.Raycast(ray, out hit, colliderDepth))
         {
-            Debug.Log(shotRay.transform.gameObject.name);
+            Debug.Log(hit.transform.gameObject.name);
             try
             {
-                Shot s = (Shot) shotRay.transform.gameObject.GetComponent(typeof(Shot));
+                Shot s = (Shot) hit.transform.gameObject.GetComponent(typeof(Shot));
                 s.Hit();
             }
             catch (Exception)

@@ -75,24 +75,24 @@ public class spawner : MonoBehaviour
     {
         // Placed at ground level within MinP..MaxP on both horizontal axes around this spawner,
         // with random rotation.
-        object theCube = UnityEngine.Object.Instantiate(spawn_obj, new Vector3(Random.Range(MinP, MaxP), 0, Random.Range(MinP, MaxP)) + transform.position, Random.rotation);
+        object spawned = UnityEngine.Object.Instantiate(spawn_obj, new Vector3(Random.Range(MinP, MaxP), 0, Random.Range(MinP, MaxP)) + transform.position, Random.rotation);
         // FakeMovementF biases the vertical push downward; with the defaults the vertical force
         // ranges about -3000 to -1000.
-        RuntimeServices.Invoke(RuntimeServices.GetProperty(theCube, "rigidbody"), "AddForce", new object[]
+        RuntimeServices.Invoke(RuntimeServices.GetProperty(spawned, "rigidbody"), "AddForce", new object[]
             {
                 new Vector3(Random.Range(MinF, MaxF), checked(Random.Range(MinF, MaxF) + FakeMovementF), Random.Range(MinF, MaxF))
             });
-        RuntimeServices.Invoke(RuntimeServices.GetProperty(theCube, "rigidbody"), "AddTorque", new object[]
+        RuntimeServices.Invoke(RuntimeServices.GetProperty(spawned, "rigidbody"), "AddTorque", new object[]
             {
                 new Vector3(Random.Range(MinT, MaxT), Random.Range(MinT, MaxT), Random.Range(MinT, MaxT))
             });
-        object cubectrl = RuntimeServices.Invoke(theCube, "GetComponent", new object[]
+        object controller = RuntimeServices.Invoke(spawned, "GetComponent", new object[]
             {
                 controller_lookup[spawn_obj.name]
             });
         // Gives the controller a back-reference so it can call Respawn when its time runs out or
         // it falls.
-        RuntimeServices.SetProperty(cubectrl, "spawnedBy", this);
+        RuntimeServices.SetProperty(controller, "spawnedBy", this);
     }
 
     /// <summary>
