@@ -103,8 +103,8 @@ public class spawner : MonoBehaviour
     {
         obj.transform.position = new Vector3(Random.Range(MinP, MaxP), 0, Random.Range(MinP, MaxP)) + transform.position;
         obj.transform.rotation = Random.rotation;
-        obj.rigidbody.velocity = new Vector3(0, 0, 0);
-        obj.rigidbody.angularVelocity = new Vector3(0, 0, 0);
+        obj.rigidbody.velocity = Vector3.zero;
+        obj.rigidbody.angularVelocity = Vector3.zero;
         obj.rigidbody.AddForce(new Vector3(Random.Range(MinF, MaxF), checked(Random.Range(MinF, MaxF) + FakeMovementF), Random.Range(MinF, MaxF)));
         obj.rigidbody.AddTorque(new Vector3(Random.Range(MinT, MaxT), Random.Range(MinT, MaxT), Random.Range(MinT, MaxT)));
     }

@@ -240,6 +240,7 @@ public struct Vector3
 {
     public float x, y, z;
     public Vector3(float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
+    public static Vector3 zero => new Vector3(0, 0, 0);
     public static Vector3 up => new Vector3(0, 1, 0);
     internal float magnitude => (float) Math.Sqrt(Dot(this, this));
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);

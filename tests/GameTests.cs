@@ -93,7 +93,7 @@ public class GameTests : Scene
         Play(55);
         Shot sphere = All<Shot>()[0];
         sphere.gameObject.rigidbody.useGravity = false;
-        sphere.gameObject.rigidbody.velocity = new Vector3(0, 0, 0);
+        sphere.gameObject.rigidbody.velocity = Vector3.zero;
         sphere.transform.position = new Vector3(0, 0.5f, 250);
         Frames(1);
         Assert.Equal(0, Gui.hits);
