@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang;
 
 /// <summary>
 /// A target sphere that reports hits to the overlay and is recycled by its spawner rather than

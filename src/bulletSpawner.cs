@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang;
 
 /// <summary>
 /// Charges a shot while FIRE is held and launches it on release; charge also drives camera zoom and
